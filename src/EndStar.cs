@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class EndStar : MonoBehaviour
+{
+    Animator anim;
+    ParticleSystem particle;
+    bool got = false;
+    string pl = "Player";
+    string an = "StarGather";
+    // Use this for initialization
+    void Start()
+    {
+        anim = GetComponent<Animator>();
+        particle = transform.GetComponentInChildren<ParticleSystem>();
+    }
+
+    void OnTriggerEnter(Collider col)
+    {
+        
+        // got guards against several trigger hits, so GameWon runs once.
+        if (Util.Game.Running && !got && col.tag == pl)
+        {
+            Gather();
+            got = true;
+        }
+    }
+
+    void Gather()
+    {
+        anim.Play(an, 0, 0f);
+        Util.SoundManager.PlaySound(SoundManager.Sounds.Star);
+        particle.Emit(50);
+        Util.Game.GameWon();
+    }
+}

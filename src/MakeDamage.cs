@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class MakeDamage : MonoBehaviour {
+
+	private bool got;
+	private GotHit gh;
+    private string pl = "Player";
+
+	void OnTriggerEnter(Collider col)
+	{
+		if (col.tag == pl)	
+		{
+			// Kills the player only once and only while the game runs.
+			if (!got && Util.Game.Running)
+			{
+				gh = col.GetComponent<GotHit>();
+				gh.Die ();
+				got = true;
+			}
+		}
+	}
+}
