@@ -1,0 +1,250 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+// The three scenes, built in code with just the objects the scripts look up, take as fields or need
+// on their object, wired as a scene file would wire them.
+public static class Scenes
+{
+    public static void Register()
+    {
+        Player.Scenes.Clear();
+        Player.Scenes.Add(Menu);
+        Player.Scenes.Add(Platform);
+        Player.Scenes.Add(Copter);
+
+        GameObject ball = new GameObject("CannonBall", typeof(Rigidbody), typeof(BoxCollider), typeof(Renderer), typeof(CannonBall));
+        BoxCollider ballCollider = ball.GetComponent<BoxCollider>();
+        ballCollider.isTrigger = true;
+        ballCollider.size = new Vector3(0.5f, 0.5f, 0.5f);
+        ball.GetComponent<CannonBall>().Speed = 8;
+        Make("Explosion", ball.transform, typeof(ParticleSystem));
+        Resources.Add("CannonBall", ball);
+
+        GameObject ads = new GameObject("AdsUnity", typeof(UnityAdvertizer));
+        ads.GetComponent<UnityAdvertizer>().TestMode = true;
+        Resources.Add("AdsUnity", ads);
+    }
+
+    // A new object under parent (at its position), with the given components.
+    static GameObject Make(string name, Transform parent, params Type[] components)
+    {
+        var go = new GameObject(name, components);
+        if (parent != null)
+            go.transform.parent = parent;
+        return go;
+    }
+
+    static GameObject At(this GameObject go, float x, float y, float z)
+    {
+        go.transform.localPosition = new Vector3(x, y, z);
+        return go;
+    }
+
+    static Button Button(string name, Transform parent, UnityAction onClick)
+    {
+        Button button = Make(name, parent, typeof(Button)).GetComponent<Button>();
+        button.onClick.AddListener(onClick);
+        return button;
+    }
+
+    // The objects all three scenes share, created first; the menu's camera comes right after the
+    // SoundManager.
+    static GameObject Shared(Action afterSoundManager = null)
+    {
+        GameObject sounds = Make("SoundManager", null, typeof(SoundManager));
+        SoundManager manager = sounds.GetComponent<SoundManager>();
+        foreach (FieldInfo field in typeof(SoundManager).GetFields())
+        {
+            if (field.FieldType != typeof(AudioSource))
+                continue;
+            AudioSource source = Make(field.Name, sounds.transform, typeof(AudioSource)).GetComponent<AudioSource>();
+            source.priority = field.Name == "Music1Sound" ? 128 : 127;
+            field.SetValue(manager, source);
+        }
+        afterSoundManager?.Invoke();
+        Make("SaveLoad", null, typeof(SaveLoad));
+
+        GameObject canvas = Make("Canvas", null, typeof(RectTransform));
+        ((RectTransform)canvas.transform).sizeDelta = new Vector2(1280, 720);
+        foreach (string name in new[] { "JoystickOutside", "JoystickInside", "AttackButton", "JumpButton", "DefendButton", "LeftButton", "RightButton" })
+            Make(name, canvas.transform, typeof(RectTransform), typeof(Image), typeof(Animator));
+
+        GameObject controller = Make("Controller", null, typeof(Joystick), typeof(AttackButton), typeof(JumpButton),
+            typeof(DefendButton), typeof(LeftButton), typeof(RightButton), typeof(ControlSetter));
+        DefendButton defend = controller.GetComponent<DefendButton>();
+        defend.paddingRight = 5;
+        defend.paddingBot = 30;
+        ControlSetter setter = controller.GetComponent<ControlSetter>();
+        setter.joystick = controller.GetComponent<Joystick>();
+        setter.attackButton = controller.GetComponent<AttackButton>();
+        setter.jumpButton = controller.GetComponent<JumpButton>();
+        setter.leftButton = controller.GetComponent<LeftButton>();
+        setter.rightButton = controller.GetComponent<RightButton>();
+
+        GameObject pause = Make("PauseMenu", null, typeof(Animator));
+        GameObject sliderButtons = Make("SliderButtons", pause.transform, typeof(ButtonSize));
+        ButtonSize buttonSize = sliderButtons.GetComponent<ButtonSize>();
+        buttonSize.ButtonSizeText = Make("ButtonSizeText", sliderButtons.transform, typeof(Text)).GetComponent<Text>();
+        Slider slider = Make("Slider", sliderButtons.transform, typeof(Slider)).GetComponent<Slider>();
+        slider.minValue = 10;
+        slider.maxValue = 40;
+        slider.onValueChanged.AddListener(value => buttonSize.ValueChange());
+        foreach (string name in new[] { "SoundButton", "MusicButton" })
+        {
+            GameObject go = Make(name, pause.transform, typeof(Image), typeof(SoundButton), typeof(Button));
+            SoundButton sound = go.GetComponent<SoundButton>();
+            sound.music = name == "MusicButton";
+            sound.SoundImage = go.GetComponent<Image>();
+            go.GetComponent<Button>().onClick.AddListener(sound.TurnSound);
+        }
+        return pause;
+    }
+
+    static void Menu()
+    {
+        MainCamMenu cam = null;
+        GameObject pause = Shared(() =>
+        {
+            GameObject camera = Make("Main Camera", null, typeof(Camera), typeof(MainCamMenu), typeof(GUIOnOff)).At(5, 0, -10);
+            camera.tag = "MainCamera";
+            cam = camera.GetComponent<MainCamMenu>();
+        });
+        UnityEngine.Object.Instantiate(Resources.Load("AdsUnity"));
+
+        Make("TextHD", pause.transform, typeof(Text)).GetComponent<Text>().text = "HD";
+        Button("ResoButton", pause.transform, cam.ResoChange);
+        Button("SaveButton", pause.transform, cam.SaveAndCloseSettings);
+        Button("SettingsButton", null, cam.SettingsButton);
+
+        Make("LevelCube0", null);
+        string[] names = { "Run", "Fly" };
+        for (int level = 1; level <= 2; level++)
+        {
+            GameObject cube = Make("LevelCube" + level, null, typeof(Renderer), typeof(MeshFilter), typeof(LevelCube)).At(level * 5, 0, 0);
+            cube.tag = "LevelCube";
+            LevelCube levelCube = cube.GetComponent<LevelCube>();
+            levelCube.Level = level;
+            levelCube.Name = names[level - 1];
+            var stars = new Transform[3];
+            for (int i = 0; i < 3; i++)
+            {
+                stars[i] = Make("Star" + (i + 1), cube.transform).transform;
+                stars[i].gameObject.SetActive(false);
+            }
+            levelCube.OneStar = stars[0];
+            levelCube.TwoStars = stars[1];
+            levelCube.ThreeStars = stars[2];
+            levelCube.BlueMesh = new Mesh();
+        }
+
+        GameObject texts = Make("LevelTexts", null);
+        Make("LevelText1", texts.transform, typeof(TextMesh)).GetComponent<TextMesh>().text = "1";
+        Make("LevelText2", texts.transform, typeof(TextMesh)).GetComponent<TextMesh>().text = "2";
+        cam.MinX = 5;
+        cam.LevelCount = 2;
+        cam.LevelTexts = texts.transform;
+
+        CharMenu robot = Make("MenuRobot", null, typeof(Animator), typeof(CharMenu)).At(0, 1, 0).GetComponent<CharMenu>();
+        robot.mainMenu = cam;
+        robot.enabled = false;
+        cam.charMenu = robot;
+
+        GameObject levelMenu = Make("LevelMenu", null, typeof(Animator), typeof(LevelMenu));
+        LevelMenu menu = levelMenu.GetComponent<LevelMenu>();
+        Make("LevelName", levelMenu.transform, typeof(Text));
+        menu.Star1 = Make("LevelStar1", levelMenu.transform, typeof(Image)).GetComponent<Image>();
+        menu.Star2 = Make("LevelStar2", levelMenu.transform, typeof(Image)).GetComponent<Image>();
+        menu.Star3 = Make("LevelStar3", levelMenu.transform, typeof(Image)).GetComponent<Image>();
+        Button("PlayButton", levelMenu.transform, menu.StartGame);
+        Button("CloseButton", levelMenu.transform, menu.CloseMenu);
+
+        Make("ProzentText", null, typeof(Text), typeof(ProzentText)).GetComponent<ProzentText>().Menu = cam;
+        GameObject tipp = Make("BottomTipp", null, typeof(Text), typeof(BottomTipp));
+        tipp.GetComponent<Text>().text = "Tap a cube to play.";
+        Make("QuitText", null, typeof(Animator), typeof(QuitText));
+        GameObject background = Make("BackGround", null, typeof(Renderer), typeof(BackGround));
+        BackGround paint = background.GetComponent<BackGround>();
+        paint.rend = background.GetComponent<Renderer>();
+        paint.Colors = new Color[14];
+        for (int i = 0; i < 13; i++)
+            paint.Colors[i] = new Color(i / 13f, 1 - i / 13f, 0.5f);
+        paint.Colors[13] = new Color(0.53f, 0.81f, 0.92f);
+
+        GameObject mainMenu = Make("MainMenu", null, typeof(MainMenu));
+        MainMenu loader = mainMenu.GetComponent<MainMenu>();
+        Button("StartButton", mainMenu.transform, () => loader.LoadScene(1));
+
+        GameObject cannon = Make("Cannon", null, typeof(Renderer), typeof(CubeCannon)).At(0, 3, 5);
+        CubeCannon cubeCannon = cannon.GetComponent<CubeCannon>();
+        cubeCannon.Type = CubeCannon.CannonTypes.Stay;
+        cubeCannon.Intervall = 2;
+        cubeCannon.StartDelay = 0.5f;
+        GameObjectPool pool = Make("Muzzle", cannon.transform, typeof(GameObjectPool)).At(0, 1, 0).GetComponent<GameObjectPool>();
+        pool.PathToPrefab = "CannonBall";
+        pool.HowMany = 4;
+        cubeCannon.CannonBalls = pool;
+        Make("Smoke", cannon.transform, typeof(ParticleSystem));
+    }
+
+    // The part both levels share, after the shared objects; the scene adds its character and sets
+    // game.Character and the camera's Follow.player.
+    static Game Level(string startText, Game.GameTypes type, float gameTime, float[] starsTimes)
+    {
+        GameObject pause = Shared();
+        GameObject gameObject = Make("Game", null, typeof(Game));
+        Game game = gameObject.GetComponent<Game>();
+        game.GameType = type;
+        game.GameTime = gameTime;
+        game.StarsTimes = starsTimes;
+        game.soundManager = GameObject.Find("SoundManager").GetComponent<SoundManager>();
+        Button("ResumeButtonPause", pause.transform, game.ResumeButtonPause);
+        Button("RetryButtonPause", pause.transform, game.RetryButtonPause);
+        Button("MainMenuButtonPause", pause.transform, game.MainMenuButtonPause);
+
+        GameObject end = Make("EndMenu", null, typeof(Animator));
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject star = Make("EndMenuStar" + (i + 1), end.transform, typeof(RectTransform), typeof(Image), typeof(EndMenuStar));
+            star.transform.localScale = Vector3.zero;
+            game.EndMenuStars[i] = star.GetComponent<EndMenuStar>();
+        }
+        Button("RetryButtonEnd", end.transform, game.RetryButtonEnd);
+        Button("NextLevelButtonEnd", end.transform, game.NextLevelButtonEnd);
+        Button("MainMenuButtonEnd", end.transform, game.MainMenuButtonEnd);
+        game.EndMenuAnim = end.GetComponent<Animator>();
+
+        GameObject death = Make("DeathMenu", null, typeof(Animator));
+        Button("RetryButtonDead", death.transform, game.RetryButtonDead);
+        Button("MainMenuButtonDead", death.transform, game.MainMenuButtonDead);
+        game.DeathMenuAnim = death.GetComponent<Animator>();
+
+        GameObject start = Make("StartText", null, typeof(Animator), typeof(Text), typeof(StartText));
+        start.GetComponent<Text>().text = startText;
+        Make("CountDown", start.transform, typeof(Text)).GetComponent<Text>().text = "3";
+
+        GameObject stars = Make("Stars", null, typeof(RectTransform), typeof(Image), typeof(Animator), typeof(StarGUI));
+        ((RectTransform)stars.transform).sizeDelta = new Vector2(300, 40);
+        StarGUI starGui = stars.GetComponent<StarGUI>();
+        for (int i = 0; i < 3; i++)
+            starGui.StarImages[i] = Make("Star" + (i + 1), stars.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+        starGui.FillImage = Make("Fill", stars.transform, typeof(Image)).GetComponent<Image>();
+        Make("GUI", null, typeof(GUIOnOff)).GetComponent<GUIOnOff>().Stars = stars.GetComponent<Image>();
+
+        GameObject camera = Make("Main Camera", null, typeof(Camera), typeof(Follow));
+        camera.tag = "MainCamera";
+        return game;
+    }
+
+    static void Platform()
+    {
+        Game game = Level("x: Reach the star", Game.GameTypes.PlatForm, 15, new float[] { 5, 8, 11 });
+    }
+
+    static void Copter()
+    {
+        Game game = Level("x: Fly to the star", Game.GameTypes.Copter, 20, new float[] { 6, 10, 14 });
+    }
+}
