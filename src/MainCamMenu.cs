@@ -107,6 +107,7 @@ public class MainCamMenu : MonoBehaviour {
 		if(levelMenu.On || SettingsOn)
 			return;
 		if (Input.GetMouseButtonDown(0)) {
+			levelClicked=0;
 			Ray ray=cam.ScreenPointToRay(Input.mousePosition);
 			if(Physics.Raycast(ray,out hit)){
 				if(hit.collider.tag!=levelcb)
