@@ -246,5 +246,52 @@ public static class Scenes
     static void Copter()
     {
         Game game = Level("x: Fly to the star", Game.GameTypes.Copter, 20, new float[] { 6, 10, 14 });
+        GameObject controller = GameObject.Find("Controller");
+        controller.GetComponent<LeftButton>().KeyboardTest = true;
+        controller.GetComponent<RightButton>().KeyboardTest = true;
+
+        GameObject copter = Make("Copter", null, typeof(Rigidbody), typeof(BoxCollider), typeof(Animator), typeof(CopterController),
+            typeof(GotHit)).At(0, 1, 0);
+        copter.tag = "Player";
+        Rigidbody body = copter.GetComponent<Rigidbody>();
+        body.drag = 1;
+        body.angularDrag = 10;
+        CopterController control = copter.GetComponent<CopterController>();
+        control.AccellerationUp = 15;
+        control.AccellerationDown = 10;
+        control.AccellerationSteady = 9.81f;
+        control.MaxVelocity = 6;
+        control.AccellerationSide = 2;
+        Make("DeathExplode", copter.transform, typeof(ParticleSystem));
+        GameObject rotor = Make("Rotor", Make("Body", copter.transform).transform, typeof(Rotor), typeof(BoxCollider)).At(0, 0.7f, 0);
+        Rotor spin = rotor.GetComponent<Rotor>();
+        spin.RotateAxis = new Vector3(0, 1, 0);
+        spin.MaxRotorSpeed = 720;
+        BoxCollider blades = rotor.GetComponent<BoxCollider>();
+        blades.isTrigger = true;
+        blades.size = new Vector3(2, 0.2f, 2);
+        GotHit hit = copter.GetComponent<GotHit>();
+        hit.Rotor = rotor.transform;
+        hit.DieY = -7;
+        game.Character = copter;
+
+        GameObject camera = GameObject.Find("Main Camera").At(0, 3, -12);
+        Follow follow = camera.GetComponent<Follow>();
+        follow.Copter = true;
+        follow.player = copter.transform;
+        follow.deltaY = 3;
+        follow.deltaZ = 12;
+        follow.xDist = 3;
+        follow.zDist = 3;
+
+        GameObject ground = Make("Ground", null, typeof(BoxCollider)).At(10, -0.5f, 0);
+        ground.tag = "Ground";
+        ground.GetComponent<BoxCollider>().size = new Vector3(40, 1, 10);
+        Make("Pillar", null, typeof(BoxCollider)).At(8, 1.5f, 0).GetComponent<BoxCollider>().size = new Vector3(1, 3, 3);
+        GameObject star = Make("Star", null, typeof(EndStar), typeof(Animator), typeof(BoxCollider)).At(16, 2, 0);
+        BoxCollider starBox = star.GetComponent<BoxCollider>();
+        starBox.isTrigger = true;
+        starBox.size = new Vector3(1, 2, 1);
+        Make("StarParticles", star.transform, typeof(ParticleSystem));
     }
 }
