@@ -33,7 +33,10 @@ public static class Scenes
     {
         var go = new GameObject(name, components);
         if (parent != null)
+        {
             go.transform.parent = parent;
+            go.transform.localPosition = Vector3.zero;
+        }
         return go;
     }
 
