@@ -47,6 +47,7 @@ public class GotHit : MonoBehaviour {
 			RotorScript.rotating=false;
 			// The detached rotor gets a Rigidbody so it falls on its own.
 			RotorScript.gameObject.AddComponent<Rigidbody>();
+			RotorScript.GetComponent<Collider>().isTrigger=false;
 			if(Util.Game.Running){
 				Util.Game.Dead();
 			}
