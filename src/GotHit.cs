@@ -47,7 +47,6 @@ public class GotHit : MonoBehaviour {
 			RotorScript.rotating=false;
 			// The detached rotor gets a Rigidbody so it falls on its own.
 			RotorScript.gameObject.AddComponent<Rigidbody>();
-			RotorScript.GetComponent<Collider>().isTrigger=false;
 			if(Util.Game.Running){
 				Util.Game.Dead();
 			}

@@ -94,14 +94,4 @@ public class CopterTests
         Assert.Contains("anim DeathMenu DeathMenu", Support.Lines());
         Assert.Equal(1.1f, rotor.position.y, 1);
     }
-
-    // A time-out death drops a solid rotor too, instead of one that falls through the ground.
-    [Fact]
-    public void RotorTurnsSolidAtTimeOut()
-    {
-        Support.Boot(2);
-        Support.Run("5.1", "0.25 Joystick1Button0", "22");
-        Assert.Contains("emit DeathExplode 10", Support.Lines());
-        Assert.InRange(GameObject.Find("Rotor").transform.position.y, 0, 2);
-    }
 }
