@@ -33,7 +33,10 @@ public static class Scenes
     {
         var go = new GameObject(name, components);
         if (parent != null)
+        {
             go.transform.parent = parent;
+            go.transform.localPosition = Vector3.zero;
+        }
         return go;
     }
 
@@ -241,6 +244,142 @@ public static class Scenes
     static void Platform()
     {
         Game game = Level("x: Reach the star", Game.GameTypes.PlatForm, 15, new float[] { 5, 8, 11 });
+
+        GameObject character = Make("Character", null, typeof(Rigidbody), typeof(BoxCollider), typeof(Animator), typeof(CharController),
+            typeof(CharJump), typeof(CharSpeed), typeof(GotHit)).At(0, 1, 0);
+        character.tag = "Player";
+        character.GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+        character.GetComponent<CharController>().Speed = 6;
+        CharJump jump = character.GetComponent<CharJump>();
+        jump.JumpForce = 8;
+        jump.GroundCheck = new Transform[4];
+        for (int i = 0; i < 4; i++)
+            jump.GroundCheck[i] = Make("GroundCheck" + (i + 1), character.transform).At(i % 2 == 0 ? -0.4f : 0.4f, -0.9f, i < 2 ? -0.4f : 0.4f).transform;
+        jump.Normal = new PhysicMaterial();
+        jump.Ice = new PhysicMaterial();
+        CharSpeed speed = character.GetComponent<CharSpeed>();
+        speed.SpeedMulti = 2;
+        speed.MaxTrail = 0.5f;
+        GotHit gotHit = character.GetComponent<GotHit>();
+        gotHit.parts = new Renderer[5];
+        for (int i = 0; i < 5; i++)
+            gotHit.parts[i] = Make("Part" + (i + 1), character.transform, typeof(Renderer)).GetComponent<Renderer>();
+        gotHit.DieY = -7;
+        Make("DeathExplode", character.transform, typeof(ParticleSystem));
+        GameObject trail = Make("Trail", character.transform, typeof(TrailRenderer));
+        Make("TrailParticles", trail.transform, typeof(ParticleSystem));
+        Make("Shadow", character.transform, typeof(Projector));
+        game.Character = character;
+
+        GameObject camera = GameObject.Find("Main Camera").At(0, 8, -10);
+        camera.transform.rotation = Quaternion.Euler(30, 0, 0);
+        Follow follow = camera.GetComponent<Follow>();
+        follow.player = character.transform;
+        follow.deltaY = 8;
+        follow.deltaZ = 10;
+        follow.xDist = 3;
+        follow.zDist = 3;
+
+        GameObject ground = Make("Ground", null, typeof(BoxCollider), typeof(Renderer)).At(0, -0.5f, 10);
+        ground.tag = "Ground";
+        ground.GetComponent<BoxCollider>().size = new Vector3(30, 1, 60);
+
+        GameObject star = Make("Star", null, typeof(EndStar), typeof(Animator), typeof(BoxCollider)).At(0, 1, 20);
+        TriggerBox(star, new Vector3(1, 2, 1));
+        Make("StarParticles", star.transform, typeof(ParticleSystem));
+
+        GameObject laser = Make("Laser", null, typeof(Laser)).At(-10, 1, -10);
+        laser.GetComponent<Laser>().Intervall = 2;
+        laser.GetComponent<Laser>().LineTrans = laser.transform;
+        Make("Beam", laser.transform, typeof(LineRenderer));
+        Make("LaserWall", null, typeof(BoxCollider)).At(-10, 1, 30).GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
+
+        GameObject cannon = Make("Cannon", null, typeof(Renderer), typeof(CubeCannon)).At(10, 1, -10);
+        CubeCannon cubeCannon = cannon.GetComponent<CubeCannon>();
+        cubeCannon.Type = CubeCannon.CannonTypes.Follow;
+        cubeCannon.Intervall = 1.5f;
+        cubeCannon.StartDelay = 1;
+        cubeCannon.FollowDistance = 8;
+        GameObjectPool pool = Make("Muzzle", cannon.transform, typeof(GameObjectPool)).At(0, 1, 0).GetComponent<GameObjectPool>();
+        pool.PathToPrefab = "CannonBall";
+        pool.HowMany = 5;
+        cubeCannon.CannonBalls = pool;
+        Make("Smoke", cannon.transform, typeof(ParticleSystem));
+
+        CubeBombAI bomb = BombRobot("BombRobot", -8, -8);
+        bomb.Type = CubeBombAI.Types.Follow;
+        bomb.Speed = 3;
+        bomb.Distance = 6;
+        CubeBombAI patrol = BombRobot("PatrolRobot", 8, 8);
+        patrol.Type = CubeBombAI.Types.Waypoints;
+        patrol.Speed = 2;
+        patrol.WaitTime = 1;
+        patrol.Movements = new[] { new Vector3(0, 0, 6), Vector3.zero };
+
+        GameObject spikes = Make("Spikes", null, typeof(BoxCollider), typeof(MakeDamage)).At(-5, 0.25f, 15);
+        TriggerBox(spikes, new Vector3(2, 0.5f, 2));
+        GameObject eater = Make("CubeEater", null, typeof(Animator), typeof(CubeEater)).At(5, 0.5f, 25);
+        eater.GetComponent<CubeEater>().Intervall = 1;
+        TriggerBox(Make("Jaw", eater.transform, typeof(BoxCollider), typeof(MakeDamage)), Vector3.one);
+
+        Rotator spinner = Make("Spinner", null, typeof(Renderer), typeof(Rotator)).At(-5, 1, 25).GetComponent<Rotator>();
+        spinner.Axis = Vector3.up;
+        spinner.Speed = 90;
+        GameObject roundAbout = Make("RoundAbout", null, typeof(Rotator), typeof(RoundAbout)).At(0, 4, 30);
+        roundAbout.GetComponent<Rotator>().Axis = Vector3.up;
+        roundAbout.GetComponent<Rotator>().Speed = 45;
+        roundAbout.GetComponent<RoundAbout>().Speed = 2;
+        roundAbout.GetComponent<RoundAbout>().Destination = Make("RoundAboutEnd", null).At(0, 4, 36).transform;
+
+        GameObject pad = Make("Pad", null, typeof(BoxCollider), typeof(Trigger)).At(5, 0.1f, 5);
+        TriggerBox(pad, new Vector3(2, 1, 2));
+        GameObject door = Make("Door", null, typeof(BoxCollider), typeof(Door)).At(5, 1, 12);
+        door.transform.rotation = Quaternion.Euler(0, 90, 0);
+        door.GetComponent<BoxCollider>().size = new Vector3(3, 2, 0.5f);
+        door.GetComponent<Door>().ToOpen = door.transform;
+        pad.GetComponent<Trigger>().door = door.GetComponent<Door>();
+        pad.GetComponent<Trigger>().Cube = Make("PadTop", pad.transform).transform;
+
+        GameObject moving = Make("MovingCube", null, typeof(BoxCollider), typeof(Renderer), typeof(MovingCube)).At(-17, -0.5f, 0);
+        moving.tag = "Ground";
+        moving.GetComponent<BoxCollider>().size = new Vector3(4, 1, 4);
+        MovingCube movingCube = moving.GetComponent<MovingCube>();
+        movingCube.Speed = 2;
+        movingCube.WaitTime = 1;
+        movingCube.Movements = new[] { new Vector3(-8, 0, 0), Vector3.zero };
+
+        GameObject falling = Make("FallingCube", null, typeof(Rigidbody), typeof(BoxCollider)).At(17, -0.5f, 5);
+        falling.tag = "Ground";
+        falling.GetComponent<Rigidbody>().isKinematic = true;
+        falling.GetComponent<Rigidbody>().useGravity = false;
+        falling.GetComponent<BoxCollider>().size = new Vector3(4, 1, 4);
+        BoxCollider area = falling.AddComponent<BoxCollider>();
+        area.isTrigger = true;
+        area.size = new Vector3(4.2f, 3, 4.2f);
+        falling.AddComponent<FallingCube>().Delay = 1;
+        falling.GetComponent<FallingCube>().Mesh = Make("FallingCubeMesh", falling.transform).transform;
+    }
+
+    // The object's BoxCollider made a trigger of the given size.
+    static void TriggerBox(GameObject go, Vector3 size)
+    {
+        BoxCollider box = go.GetComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = size;
+    }
+
+    // A bomb robot of the platform level standing on the floor at (x, z).
+    static CubeBombAI BombRobot(string name, float x, float z)
+    {
+        GameObject robot = Make(name, null, typeof(Rigidbody), typeof(BoxCollider), typeof(Animator), typeof(Renderer), typeof(CubeBombAI)).At(x, 0.5f, z);
+        CubeBombAI ai = robot.GetComponent<CubeBombAI>();
+        ai.parts = new Renderer[3];
+        for (int i = 0; i < 3; i++)
+            ai.parts[i] = Make("BombPart" + (i + 1), robot.transform, typeof(Renderer)).GetComponent<Renderer>();
+        ai.FireParticle = Make("Fire", robot.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        ai.DieY = -10;
+        Make("DeathExplode", robot.transform, typeof(ParticleSystem));
+        return ai;
     }
 
     static void Copter()
