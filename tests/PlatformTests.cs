@@ -36,8 +36,8 @@ public class PlatformTests
         foreach (string line in new[] { "text StartText \"Level 1: Reach the star\"", "sound IntroSound", "sound Music1Sound",
             "anim StartText CountDown", "text CountDown \"2\"", "text CountDown \"1\"", "at Character (0.0, 1.0, 0.0)" })
             Assert.Contains(line, lines);
-        Assert.DoesNotContain("text CountDown \"Go!\"", lines);
-        Assert.DoesNotContain("sound JumpSound", lines);
+        foreach (string line in new[] { "text CountDown \"Go!\"", "sound JumpSound", "sound ActionSound" })
+            Assert.DoesNotContain(line, lines);
         Assert.True(Support.Find<Image>("AttackButton").enabled);
         Support.Run("0.2");
         Assert.Contains("text CountDown \"Go!\"", Support.Lines());
