@@ -180,16 +180,23 @@ public static class Scenes
         MainMenu loader = mainMenu.GetComponent<MainMenu>();
         Button("StartButton", mainMenu.transform, () => loader.LoadScene(1));
 
-        GameObject cannon = Make("Cannon", null, typeof(Renderer), typeof(CubeCannon)).At(0, 3, 5);
+        Cannon(CubeCannon.CannonTypes.Stay, 2, 0.5f, 4).At(0, 3, 5);
+    }
+
+    // A cannon whose balls come from a pool of the CannonBall prefab at its muzzle, one unit up.
+    static GameObject Cannon(CubeCannon.CannonTypes type, float intervall, float startDelay, int balls)
+    {
+        GameObject cannon = Make("Cannon", null, typeof(Renderer), typeof(CubeCannon));
         CubeCannon cubeCannon = cannon.GetComponent<CubeCannon>();
-        cubeCannon.Type = CubeCannon.CannonTypes.Stay;
-        cubeCannon.Intervall = 2;
-        cubeCannon.StartDelay = 0.5f;
+        cubeCannon.Type = type;
+        cubeCannon.Intervall = intervall;
+        cubeCannon.StartDelay = startDelay;
         GameObjectPool pool = Make("Muzzle", cannon.transform, typeof(GameObjectPool)).At(0, 1, 0).GetComponent<GameObjectPool>();
         pool.PathToPrefab = "CannonBall";
-        pool.HowMany = 4;
+        pool.HowMany = balls;
         cubeCannon.CannonBalls = pool;
         Make("Smoke", cannon.transform, typeof(ParticleSystem));
+        return cannon;
     }
 
     // The part both levels share, after the shared objects; the scene adds its character and sets
@@ -294,17 +301,7 @@ public static class Scenes
         Make("Beam", laser.transform, typeof(LineRenderer));
         Make("LaserWall", null, typeof(BoxCollider)).At(-10, 1, 30).GetComponent<BoxCollider>().size = new Vector3(1, 2, 1);
 
-        GameObject cannon = Make("Cannon", null, typeof(Renderer), typeof(CubeCannon)).At(10, 1, -10);
-        CubeCannon cubeCannon = cannon.GetComponent<CubeCannon>();
-        cubeCannon.Type = CubeCannon.CannonTypes.Follow;
-        cubeCannon.Intervall = 1.5f;
-        cubeCannon.StartDelay = 1;
-        cubeCannon.FollowDistance = 8;
-        GameObjectPool pool = Make("Muzzle", cannon.transform, typeof(GameObjectPool)).At(0, 1, 0).GetComponent<GameObjectPool>();
-        pool.PathToPrefab = "CannonBall";
-        pool.HowMany = 5;
-        cubeCannon.CannonBalls = pool;
-        Make("Smoke", cannon.transform, typeof(ParticleSystem));
+        Cannon(CubeCannon.CannonTypes.Follow, 1.5f, 1, 5).At(10, 1, -10).GetComponent<CubeCannon>().FollowDistance = 8;
 
         CubeBombAI bomb = BombRobot("BombRobot", -8, -8);
         bomb.Type = CubeBombAI.Types.Follow;
@@ -406,9 +403,7 @@ public static class Scenes
         Rotor spin = rotor.GetComponent<Rotor>();
         spin.RotateAxis = new Vector3(0, 1, 0);
         spin.MaxRotorSpeed = 720;
-        BoxCollider blades = rotor.GetComponent<BoxCollider>();
-        blades.isTrigger = true;
-        blades.size = new Vector3(2, 0.2f, 2);
+        TriggerBox(rotor, new Vector3(2, 0.2f, 2));
         GotHit hit = copter.GetComponent<GotHit>();
         hit.Rotor = rotor.transform;
         hit.DieY = -7;
@@ -428,9 +423,7 @@ public static class Scenes
         ground.GetComponent<BoxCollider>().size = new Vector3(40, 1, 10);
         Make("Pillar", null, typeof(BoxCollider)).At(8, 1.5f, 0).GetComponent<BoxCollider>().size = new Vector3(1, 3, 3);
         GameObject star = Make("Star", null, typeof(EndStar), typeof(Animator), typeof(BoxCollider)).At(16, 2, 0);
-        BoxCollider starBox = star.GetComponent<BoxCollider>();
-        starBox.isTrigger = true;
-        starBox.size = new Vector3(1, 2, 1);
+        TriggerBox(star, new Vector3(1, 2, 1));
         Make("StarParticles", star.transform, typeof(ParticleSystem));
     }
 }
