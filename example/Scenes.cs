@@ -203,33 +203,28 @@ public static class Scenes
     // game.Character and the camera's Follow.player.
     static Game Level(string startText, Game.GameTypes type, float gameTime, float[] starsTimes)
     {
+        // The buttons call the Game made below, after the objects it is given.
+        Game game = null;
         GameObject pause = Shared();
-        GameObject gameObject = Make("Game", null, typeof(Game));
-        Game game = gameObject.GetComponent<Game>();
-        game.GameType = type;
-        game.GameTime = gameTime;
-        game.StarsTimes = starsTimes;
-        game.soundManager = GameObject.Find("SoundManager").GetComponent<SoundManager>();
-        Button("ResumeButtonPause", pause.transform, game.ResumeButtonPause);
-        Button("RetryButtonPause", pause.transform, game.RetryButtonPause);
-        Button("MainMenuButtonPause", pause.transform, game.MainMenuButtonPause);
+        Button("ResumeButtonPause", pause.transform, () => game.ResumeButtonPause());
+        Button("RetryButtonPause", pause.transform, () => game.RetryButtonPause());
+        Button("MainMenuButtonPause", pause.transform, () => game.MainMenuButtonPause());
 
         GameObject end = Make("EndMenu", null, typeof(Animator));
+        var endMenuStars = new EndMenuStar[3];
         for (int i = 0; i < 3; i++)
         {
             GameObject star = Make("EndMenuStar" + (i + 1), end.transform, typeof(RectTransform), typeof(Image), typeof(EndMenuStar));
             star.transform.localScale = Vector3.zero;
-            game.EndMenuStars[i] = star.GetComponent<EndMenuStar>();
+            endMenuStars[i] = star.GetComponent<EndMenuStar>();
         }
-        Button("RetryButtonEnd", end.transform, game.RetryButtonEnd);
-        Button("NextLevelButtonEnd", end.transform, game.NextLevelButtonEnd);
-        Button("MainMenuButtonEnd", end.transform, game.MainMenuButtonEnd);
-        game.EndMenuAnim = end.GetComponent<Animator>();
+        Button("RetryButtonEnd", end.transform, () => game.RetryButtonEnd());
+        Button("NextLevelButtonEnd", end.transform, () => game.NextLevelButtonEnd());
+        Button("MainMenuButtonEnd", end.transform, () => game.MainMenuButtonEnd());
 
         GameObject death = Make("DeathMenu", null, typeof(Animator));
-        Button("RetryButtonDead", death.transform, game.RetryButtonDead);
-        Button("MainMenuButtonDead", death.transform, game.MainMenuButtonDead);
-        game.DeathMenuAnim = death.GetComponent<Animator>();
+        Button("RetryButtonDead", death.transform, () => game.RetryButtonDead());
+        Button("MainMenuButtonDead", death.transform, () => game.MainMenuButtonDead());
 
         GameObject start = Make("StartText", null, typeof(Animator), typeof(Text), typeof(StartText));
         start.GetComponent<Text>().text = startText;
@@ -242,6 +237,15 @@ public static class Scenes
             starGui.StarImages[i] = Make("Star" + (i + 1), stars.transform, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
         starGui.FillImage = Make("Fill", stars.transform, typeof(Image)).GetComponent<Image>();
         Make("GUI", null, typeof(GUIOnOff)).GetComponent<GUIOnOff>().Stars = stars.GetComponent<Image>();
+
+        game = Make("Game", null, typeof(Game)).GetComponent<Game>();
+        game.GameType = type;
+        game.GameTime = gameTime;
+        game.StarsTimes = starsTimes;
+        game.EndMenuAnim = end.GetComponent<Animator>();
+        game.DeathMenuAnim = death.GetComponent<Animator>();
+        game.soundManager = GameObject.Find("SoundManager").GetComponent<SoundManager>();
+        game.EndMenuStars = endMenuStars;
 
         GameObject camera = Make("Main Camera", null, typeof(Camera), typeof(Follow));
         camera.tag = "MainCamera";
