@@ -30,19 +30,17 @@ namespace UnityEngine
             }
         }
 
+        // Only GameObjects are instantiated by the scripts.
         public static Object Instantiate(Object original)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
-            GameObject copy = Scene.Copy(source);
-            return original is GameObject ? copy : copy.components[source.components.IndexOf((Component)original)];
+            return Scene.Copy((GameObject)original);
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            Object copy = Instantiate(original);
-            Transform t = copy is GameObject go ? go.transform : ((Component)copy).transform;
-            t.position = position;
-            t.rotation = rotation;
+            GameObject copy = Scene.Copy((GameObject)original);
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             return copy;
         }
 
@@ -60,7 +58,6 @@ namespace UnityEngine
     {
         internal List<Component> components = new List<Component>();
         internal bool pendingDestroy;
-        internal bool destroyed;
         internal bool inScene;
         bool active = true;
 
@@ -360,7 +357,6 @@ namespace UnityEngine
         {
             foreach (Transform child in go.transform.children.ToList())
                 Remove(child.gameObject);
-            go.destroyed = true;
             go.pendingDestroy = true;
             go.inScene = false;
             foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>())
@@ -371,14 +367,7 @@ namespace UnityEngine
         internal static void Clear()
         {
             foreach (GameObject go in Objects.ToList())
-            {
-                go.destroyed = true;
-                go.pendingDestroy = true;
-                go.inScene = false;
-                foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>())
-                    mb.StopAll();
-            }
-            Objects.Clear();
+                Remove(go);
             ToDestroy.Clear();
         }
 

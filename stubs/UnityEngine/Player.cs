@@ -37,8 +37,6 @@ namespace UnityEngine
             Screen.width = 1280;
             Screen.height = 720;
             Output.Clear();
-            Physics.Contacts.Clear();
-            UnityEngine.Scene.Clear();
             RequestedScene = -1;
             Load(scene);
         }
@@ -88,7 +86,7 @@ namespace UnityEngine
             Input.Edges();
             foreach (MonoBehaviour mb in Live())
             {
-                if (mb.started || mb.gameObject.pendingDestroy || !mb.gameObject.activeInHierarchy)
+                if (mb.started)
                     continue;
                 mb.started = true;
                 UnityEngine.Scene.Send(mb, "Start");
@@ -102,7 +100,7 @@ namespace UnityEngine
             foreach (GameObject go in UnityEngine.Scene.Objects.ToList())
                 foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
                     foreach (Coroutine c in mb.coroutines.ToList())
-                        if (c.Due && go.activeInHierarchy && !go.destroyed)
+                        if (c.Due && go.activeInHierarchy)
                             c.Step();
             Pass("LateUpdate");
             foreach (GameObject go in UnityEngine.Scene.ToDestroy.ToList())
