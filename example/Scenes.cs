@@ -387,8 +387,8 @@ public static class Scenes
     {
         Game game = Level("x: Fly to the star", Game.GameTypes.Copter, 20, new float[] { 6, 10, 14 });
         GameObject controller = GameObject.Find("Controller");
-        controller.GetComponent<LeftButton>().KeyboardTest = true;
-        controller.GetComponent<RightButton>().KeyboardTest = true;
+        controller.GetComponent<LeftButton>().KeyboardTest = Application.platform != RuntimePlatform.Android;
+        controller.GetComponent<RightButton>().KeyboardTest = Application.platform != RuntimePlatform.Android;
 
         GameObject copter = Make("Copter", null, typeof(Rigidbody), typeof(BoxCollider), typeof(Animator), typeof(CopterController),
             typeof(GotHit)).At(0, 1, 0);

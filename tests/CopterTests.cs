@@ -45,6 +45,16 @@ public class CopterTests
 
         Support.Run("2", "0.1 click=NextLevelButtonEnd", "1");
         Assert.Equal(0, Application.loadedLevel);
+
+        // On Android a finger on RightButton or LeftButton tilts it instead of D and A.
+        Support.Boot(2);
+        Application.platform = RuntimePlatform.Android;
+        Application.LoadLevel(2);
+        Support.Run("5.1", "0.5 touch=250,80");
+        copter = GameObject.Find("Copter").transform;
+        Assert.InRange(copter.eulerAngles.z, 300, 330);
+        Support.Run("0.5", "0.5 touch=80,80");
+        Assert.InRange(copter.eulerAngles.z, 30, 60);
     }
 
     // Jump wins over Attack; at MaxVelocity neither lifts nor steers.
