@@ -130,7 +130,7 @@ public class MenuTests
         Assert.Contains("resolution 640x360", lines);
         Assert.Equal("LD", Support.Find<Text>("TextHD").text);
         Assert.Equal("anim PauseMenu PauseMenuOff", lines.Last(l => l.StartsWith("anim PauseMenu")));
-        Assert.Contains("<ButtonSize>30</ButtonSize>", File.ReadAllText(path + "/SpeedBot_030.dat"));
+        Assert.Contains("<ButtonSize>30</ButtonSize>", File.ReadAllText(Support.SaveFile(path)));
         Support.Run("0.1 click=SettingsButton", "0.1 click=SettingsButton");
         Assert.Equal("anim PauseMenu PauseMenuOff", Support.Lines().Last(l => l.StartsWith("anim PauseMenu")));
 
@@ -153,7 +153,7 @@ public class MenuTests
         Assert.Equal(1, music.color.a);
         Support.Run("0.1 click=SoundButton", "0.5", "0.1 click=SaveButton");
         Assert.Contains("sound CannonSound (muted)", Support.Lines());
-        Assert.Contains("<sound>false</sound>", File.ReadAllText(path + "/SpeedBot_030.dat"));
+        Assert.Contains("<sound>false</sound>", File.ReadAllText(Support.SaveFile(path)));
     }
 
     [Fact]
@@ -177,7 +177,7 @@ public class MenuTests
         Support.Run("0.1 Escape");
         Assert.Contains("anim QuitText QuitText", Support.Lines());
         Assert.Contains("sound MenuClickSound", Support.Lines());
-        Assert.True(File.Exists(path + "/SpeedBot_030.dat"));
+        Assert.True(File.Exists(Support.SaveFile(path)));
         // Escape again within 2 s would end the process; after them it shows the prompt again.
         Support.Run("2.1", "0.1 Escape");
         Assert.Equal(2, Count("anim QuitText QuitText"));
@@ -218,7 +218,7 @@ public class MenuTests
         saver.Music = false;
         saver.StarsGot[0] = 2;
         saver.Save();
-        Assert.Equal("SaveData", XDocument.Load(path + "/SpeedBot_030.dat").Root.Name);
+        Assert.Equal("SaveData", XDocument.Load(Support.SaveFile(path)).Root.Name);
 
         Support.Boot(0, path);
         Assert.Equal(0, Support.Find<AudioSource>("Music1Sound").volume);

@@ -212,7 +212,7 @@ public class PlatformTests
         Support.Run("0.1 Escape");
         Assert.Contains("anim PauseMenu PauseMenuOff", Support.Lines());
         Assert.Equal(1, Time.timeScale);
-        string save = System.IO.File.ReadAllText(data + "/SpeedBot_030.dat");
+        string save = System.IO.File.ReadAllText(Support.SaveFile(data));
         Assert.Contains("<music>false</music>", save);
         Assert.Contains("<ButtonSize>30</ButtonSize>", save);
         Support.Run("0.5 Vertical=1");

@@ -31,6 +31,12 @@ static class Support
         return Player.Output.Select(l => l.Substring(l.IndexOf(' ') + 1)).ToArray();
     }
 
+    // The one save file in the data folder.
+    public static string SaveFile(string dataPath)
+    {
+        return Directory.GetFiles(dataPath, "*.dat").Single();
+    }
+
     public static T Find<T>(string name)
     {
         return GameObject.Find(name).GetComponent<T>();
