@@ -98,8 +98,7 @@ public class AttackButton : MonoBehaviour {
 		else{
 			for (int i = 0; i < Input.touchCount; i++ ){
 				if (Input.touches[i].fingerId == fingerID){
-					// Any other phase of the held finger, such as Canceled, falls through to the
-					// release loop and leaves the button held.
+					// Any other phase of the held finger falls through to the release loop.
 					if (Input.touches[i].phase == TouchPhase.Moved || Input.touches[i].phase == TouchPhase.Stationary){
 						Vector2 TouchPos = MousePos((Vector3)Input.touches[i].position);
 						// currentState was set on the previous frame, so this branch only runs if
@@ -117,7 +116,7 @@ public class AttackButton : MonoBehaviour {
 				}
 			}
 			for (int i = 0; i < Input.touchCount; i++ ){
-				if (Input.touches[i].fingerId == fingerID && Input.touches[i].phase == TouchPhase.Ended){
+				if (Input.touches[i].fingerId == fingerID && (Input.touches[i].phase == TouchPhase.Ended || Input.touches[i].phase == TouchPhase.Canceled)){
 					currentState = ButtonStates.LEAVE;
 						anim.Play (BTNPress2,0,0);
 					fingerID = 11;

@@ -84,7 +84,7 @@ public class DefendButton : MonoBehaviour {
 				}
 			}
 			for (int i = 0; i < Input.touchCount; i++ ){
-				if (Input.touches[i].fingerId == fingerID && Input.touches[i].phase == TouchPhase.Ended){
+				if (Input.touches[i].fingerId == fingerID && (Input.touches[i].phase == TouchPhase.Ended || Input.touches[i].phase == TouchPhase.Canceled)){
 					currentState = ButtonStates.LEAVE;
 					anim.Play("ButtonPress2",0, 0);
 					fingerID = 11;

@@ -91,6 +91,7 @@ public class Joystick : MonoBehaviour
     public bool keyboardTest;
 
     bool clicked = false;
+    bool padHeld = false;
     private Animator Anim;
     public float PaddingLeftTemp=0;
     public float PaddingBotTemp=0;
@@ -189,14 +190,15 @@ public class Joystick : MonoBehaviour
     }
 
     /// <summary>
-    /// Any non-zero axis claims the stick with fingerID 0. Once both axes return to zero, fingerID
-    /// goes back to 11 and touch can take over again.
+    /// Any non-zero axis claims the stick with fingerID 0. Once both axes return to zero, the stick
+    /// recentres, fingerID goes back to 11 and touch can take over again.
     /// </summary>
     void GameControllerTest()
     {
         if (Input.GetAxis("Horizontal") != 0 || Input.GetAxis("Vertical") != 0)
         {
             fingerID = 0;
+            padHeld = true;
             Position.x = Input.GetAxis("Horizontal");
             Position.y = Input.GetAxis("Vertical");
             // Atan2(x, y) gives degrees measured clockwise from straight up: (1,0) gives 90 and
@@ -211,14 +213,16 @@ public class Joystick : MonoBehaviour
             InsideTransform.anchoredPosition = OutsideTransform.anchoredPosition + OutsideTransform.sizeDelta / 2;
             InsideTransform.anchoredPosition += Position * radCanvas;
         }
-        else
+        else if (padHeld)
         {
+            padHeld = false;
             fingerID = 11;
             Position.x = Input.GetAxis("Horizontal");
             Position.y = Input.GetAxis("Vertical");
             GUIRectInside.x = center.x-InsideSize/2;
             GUIRectInside.y = center.y - InsideSize / 2;
             Magnitude = Position.magnitude;
+            Reset();
         }
     }
 
@@ -286,10 +290,9 @@ public class Joystick : MonoBehaviour
         }
         for (int i = 0; i < Input.touchCount; ++i)
         {
-            if (Input.touches[i].phase == TouchPhase.Ended)
+            if (Input.touches[i].phase == TouchPhase.Ended || Input.touches[i].phase == TouchPhase.Canceled)
             {
-                // Only the owning finger's release recentres the stick. A Canceled touch is not
-                // handled, so it leaves fingerID assigned.
+                // Only the owning finger's release, or its cancel, recentres the stick.
                 if (fingerID == Input.touches[i].fingerId)
                 {
                     fingerID = 11;
@@ -391,12 +394,11 @@ public class Joystick : MonoBehaviour
     {
         if (Input.GetMouseButtonDown(0))
         {
-            // A mouse press anywhere sets fingerID to 0, even outside the zone, which blocks new
-            // touches until the mouse is released through the clicked path.
-            fingerID = 0;
+            // Only a press inside the zone takes the stick; it is released through the clicked path.
             Vector2 mousepos = MousePos(Input.mousePosition);
             if (IsTouchInside(mousepos))
             {
+                fingerID = 0;
                 Anim.Play(BTNPress, 0, 0);
                 //then assign variables and leave this loop.              
                 //we don't need to have finger position to calculate position of joystick during one touch. . 
@@ -456,7 +458,8 @@ public class Joystick : MonoBehaviour
             Position.Set(.71f, .71f);
         if ((Input.GetKey(KeyCode.S) && Input.GetKey(KeyCode.A)))
             Position.Set(-.71f, -.71f);
-        if (!Input.GetKey(KeyCode.S) && !Input.GetKey(KeyCode.W) && !Input.GetKey(KeyCode.D) && !Input.GetKey(KeyCode.A))
+        // With no key held, a touch or the mouse that holds the stick keeps its Position.
+        if (!Input.GetKey(KeyCode.S) && !Input.GetKey(KeyCode.W) && !Input.GetKey(KeyCode.D) && !Input.GetKey(KeyCode.A) && fingerID == 11)
             Position = Vector2.zero;
         Angle = Mathf.Atan2(Position.x, Position.y) * 180 / 3.1415927f;
         Magnitude = Position.magnitude;

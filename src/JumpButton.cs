@@ -150,12 +150,12 @@ public class JumpButton : MonoBehaviour
                 }
             }
             // Release is checked only after the hold pass has found nothing; a Canceled touch
-            // keeps ownership.
+            // releases as an Ended one does.
             for (int i = 0; i < Input.touchCount; ++i)
             {
                 if (Input.touches[i].fingerId == fingerID)
                 {
-                    if (Input.touches[i].phase == TouchPhase.Ended)
+                    if (Input.touches[i].phase == TouchPhase.Ended || Input.touches[i].phase == TouchPhase.Canceled)
                     {
                         currentState = ButtonStates.LEAVE;
                         anim.Play(BTNPress2, 0, 0);

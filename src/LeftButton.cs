@@ -112,7 +112,7 @@ public class LeftButton : MonoBehaviour {
 				// Release is only checked when the tracked finger was not found stationary or
 				// moving this frame.
 				for (int i = 0; i<Input.touchCount; i++) { 
-			if (Input.touches[i].fingerId == fingerID && Input.touches[i].phase == TouchPhase.Ended) {	 
+			if (Input.touches[i].fingerId == fingerID && (Input.touches[i].phase == TouchPhase.Ended || Input.touches[i].phase == TouchPhase.Canceled)) {	 
 				currentState = ButtonStates.LEAVE;
 				anim.Play(BTNPress2,0,0);
 				fingerID = 11;

@@ -88,7 +88,7 @@ public class RightButton : MonoBehaviour {
 				}			
 			}
 			for(int i=0;i<Input.touchCount;i++){
-				if(Input.touches[i].fingerId==fingerID && Input.touches[i].phase==TouchPhase.Ended){
+				if(Input.touches[i].fingerId==fingerID && (Input.touches[i].phase==TouchPhase.Ended || Input.touches[i].phase==TouchPhase.Canceled)){
 					currentState=ButtonStates.LEAVE;
 					anim.Play(BTNPress2,0,0);
 					fingerID=11;

@@ -51,10 +51,18 @@ public class PlatformTests
     {
         Play();
         Assert.Equal(Util.ControlTypes.GameController, Support.Find<ControlSetter>("Controller").ControlType);
+        RectTransform knob = Support.Find<RectTransform>("JoystickInside");
+        Vector2 rest = knob.anchoredPosition;
         Support.Run("1 Vertical=1", "0.5 Horizontal=1");
         Assert.InRange(Robot.position.z, 5.9f, 6.1f);
         Assert.InRange(Robot.position.x, 2.8f, 3.1f);
         Assert.Equal(90, Robot.eulerAngles.y, 1);
+        // Released, the stick recentres; a finger on it then moves the robot with the gamepad idle.
+        Support.Run("0.1");
+        Assert.Equal(rest, knob.anchoredPosition);
+        Assert.Equal(0, Util.Joystick.Angle);
+        Support.Run("1 touch=252,130");
+        Assert.InRange(Robot.position.z, -0.2f, 0.2f);
 
         Support.Boot(1);
         Application.platform = RuntimePlatform.Android;
@@ -339,6 +347,13 @@ public class PlatformTests
             Support.Run("0.1");
             Assert.Equal(Vector2.zero, Util.Joystick.Position);
         }
+        // A mouse press beside the stick leaves it free of finger 0; in keyboard mode a finger drives it.
+        Support.Run("0 mouse=1000,300", "0", "0.1 touch=1000,300");
+        Assert.Equal(Vector2.zero, Util.Joystick.Position);
+        Util.Joystick.mousetest = false;
+        Util.Joystick.keyboardTest = true;
+        Support.Run("0", "0.1 touch=350,230");
+        Assert.True(Util.Joystick.Position.x > 0.9f);
     }
 
     [Fact]
