@@ -54,6 +54,7 @@ public class FallingCube : MonoBehaviour {
         movingUp = false;
         movingDown = true;
         yield return new WaitForSeconds(Delay / 5);
+        movingDown = false;
         Util.SoundManager.PlaySound(SoundManager.Sounds.FallingCubeFall);
         // The body falls only once both flags have switched.
         rigid.useGravity = true;

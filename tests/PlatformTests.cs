@@ -295,6 +295,7 @@ public class PlatformTests
         Assert.True(Robot.position.y < 0.5f);
         Support.Run("9.5");
         Assert.NotNull(GameObject.Find("FallingCube"));
+        Assert.InRange(GameObject.Find("FallingCubeMesh").transform.localPosition.z, -1.6f, -1.3f);
         Support.Run("0.5");
         Assert.Null(GameObject.Find("FallingCube"));
     }
