@@ -149,10 +149,10 @@ public class CubeBombAI : MonoBehaviour
                         eule.z = 0;
                         eule.x = 0;
                         myTransform.eulerAngles = eule;
-                        if (Vector3.Distance(Character.position, myTransform.position) > Distance)
-                            StartCoroutine(DistanceHigh());
                     }
                 }
+                if (Vector3.Distance(Character.position, myTransform.position) > Distance)
+                    StartCoroutine(DistanceHigh());
             }
             else if (Vector3.Distance(Character.position, myTransform.position) < Distance && active)
             {
@@ -232,6 +232,9 @@ public class CubeBombAI : MonoBehaviour
 
         parts[2].gameObject.AddComponent<Rigidbody>();
         parts[2].GetComponent<Rigidbody>().AddExplosionForce(500, myTransform.position - myTransform.right, 10);
+
+        for (int i = 3; i < parts.Length; i++)
+            parts[i].gameObject.AddComponent<Rigidbody>();
 
         for (int i = 0; i < parts.Length; i++)
         {

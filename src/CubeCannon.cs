@@ -43,6 +43,10 @@ public class CubeCannon : MonoBehaviour {
 
         while (true)
         {
+            // LeftRight has no firing rule here; looping on it would never yield.
+            if (Type == CannonTypes.LeftRight)
+                yield break;
+
             if (Type == CannonTypes.Stay)
             {
                 ShootCannonball();

@@ -77,6 +77,9 @@ public class GotHit : MonoBehaviour {
 			parts[3].GetComponent<Rigidbody>().AddExplosionForce(300,myTransform.position+myTransform.right+myTransform.forward,10);
 			parts[4].gameObject.AddComponent<Rigidbody>();
 			parts[4].GetComponent<Rigidbody>().AddExplosionForce(200,myTransform.position+myTransform.right,10);
+			for(int i=5;i<parts.Length;i++){
+				parts[i].gameObject.AddComponent<Rigidbody>();
+			}
 			for(int i=0;i<parts.Length;i++){
 				parts[i].GetComponent<Rigidbody>().AddTorque(new Vector3(Random.Range(0,500),Random.Range(0,500),Random.Range(0,500)));
 			}
