@@ -22,8 +22,8 @@ public class CopterController : MonoBehaviour {
 		rigid = GetComponent<Rigidbody> ();
 	}
 	
-	// Update is called once per frame
-	void Update () {
+	// Forces go in at each physics step, so thrust does not depend on the frame rate.
+	void FixedUpdate () {
 		MoveUpDown ();
 		MoveLeftRight ();
 	}

@@ -25,7 +25,7 @@ public class Rotor : MonoBehaviour {
 					RotorSpeed =MaxRotorSpeed;
 				}
 			}
-		myTransform.Rotate(RotateAxis*RotorSpeed);
+		myTransform.Rotate(RotateAxis*RotorSpeed*Time.deltaTime);
 		}
 	}
 	void OnTriggerEnter(Collider col){
