@@ -111,8 +111,8 @@ public class SaveLoad : MonoBehaviour
     {
 
         XmlSerializer xs = new XmlSerializer(typeof(SaveData));
-        FileStream file = File.Open(Application.persistentDataPath + path, FileMode.Open);
-        // A missing or corrupt file throws here, and the stream is left open.
+        using FileStream file = File.Open(Application.persistentDataPath + path, FileMode.Open);
+        // A missing or corrupt file throws here; the using still closes the stream.
         save = (SaveData)xs.Deserialize(XmlReader.Create(file));
         Sound = save.sound;
         Music = save.music;
