@@ -234,7 +234,9 @@ public class CubeBombAI : MonoBehaviour
         parts[2].GetComponent<Rigidbody>().AddExplosionForce(500, myTransform.position - myTransform.right, 10);
 
         for (int i = 3; i < parts.Length; i++)
+        {
             parts[i].gameObject.AddComponent<Rigidbody>();
+        }
 
         for (int i = 0; i < parts.Length; i++)
         {
