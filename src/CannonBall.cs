@@ -11,7 +11,7 @@ public class CannonBall : MonoBehaviour
     public float Speed;
     public Vector3 rotate = new Vector3(300, 300, 100);
 
-    private string pl = "Player";
+    private string player = "Player";
     private Rigidbody rigid;
     private bool got;
     private ParticleSystem explosion;
@@ -79,7 +79,7 @@ public class CannonBall : MonoBehaviour
             rigid.isKinematic = true;
             explosion.Emit(1);
             // The player is killed only while a game is running; otherwise the ball just explodes.
-            if (col.tag == pl && Util.Game.Running)
+            if (col.tag == player && Util.Game.Running)
             {
                 gh = col.GetComponent<GotHit>();
                 gh.Die();

@@ -10,7 +10,7 @@ public class CharController : MonoBehaviour {
 	private Transform myTransform;
 	private GotHit gotHit;
 	private CharJump charJump;
-	private string spd="speed";
+	private string speedParam="speed";
 	void Start () {
 		myTransform=transform;
 		rigid=GetComponent<Rigidbody>();
@@ -50,7 +50,7 @@ public class CharController : MonoBehaviour {
 		}
 	}
 	void SetAnimator(){
-		anim.SetFloat(spd,Util.Joystick.Magnitude);
+		anim.SetFloat(speedParam,Util.Joystick.Magnitude);
 	}
 		/// animator
 	 public void FootStep1(){

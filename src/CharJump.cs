@@ -11,12 +11,12 @@ public class CharJump : MonoBehaviour {
 	public PhysicMaterial Ice;
 	public Transform[] GroundCheck;
 	RaycastHit hit=new RaycastHit();
-	private string gd="Ground";
+	private string ground="Ground";
 	private Rigidbody rigid;
 	private Collider col;
 	private bool jumped;
 	private Animator anim;
-	private string jp="JUMP";
+	private string jumpState="JUMP";
 	Transform myTransform;
 	void Start () {
 		rigid=GetComponent<Rigidbody>();
@@ -51,7 +51,7 @@ public class CharJump : MonoBehaviour {
 			// IF USING FRICTION WHILE JUMPING, CHANGE IT
 			col.material=Ice;
 			//ANIMATOR
-			anim.Play(jp,0,0);
+			anim.Play(jumpState,0,0);
 		}
 	}
 	IEnumerator JumpFalse(){
@@ -72,7 +72,7 @@ public class CharJump : MonoBehaviour {
 		   || Physics.Raycast(GroundCheck[1].position, Vector3.down,out hit,MaxDist)
 		   || Physics.Raycast(GroundCheck[2].position, Vector3.down,out hit,MaxDist)
 		   || Physics.Raycast(GroundCheck[3].position, Vector3.down,out hit,MaxDist)){
-			if(hit.collider.gameObject.tag==gd){
+			if(hit.collider.gameObject.tag==ground){
 				Grounded=true;
 				//FRICTION
 				col.material=Normal;

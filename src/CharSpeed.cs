@@ -15,7 +15,7 @@ public class CharSpeed : MonoBehaviour {
 	public ParticleSystem particles;
 	private Image ButtonImage;
 	private Animator anim;
-	private string mcspu="MainCharSpeedUp";
+	private string speedUpState="MainCharSpeedUp";
 	void Start () {
 		charController=GetComponent<CharController>();
 		NormalSpeed=charController.Speed;
@@ -53,7 +53,7 @@ public class CharSpeed : MonoBehaviour {
 			return;
 		if(Util.AttackButton.currentState==ButtonStates.FIRSTTOUCH){
 			speeding=true;
-			anim.Play(mcspu,0,0);
+			anim.Play(speedUpState,0,0);
 			ButtonImage.fillAmount=0;
 			Util.SoundManager.PlaySound(SoundManager.Sounds.Action);
 			trail.enabled=true;

@@ -10,7 +10,7 @@ public class CubeEater : MonoBehaviour {
     public float StartDelay;
     private Animator anim;
     public float Intervall = 1f;
-    private string an = "CubeEater";
+    private string biteState = "CubeEater";
 
     void Start()
     {
@@ -24,7 +24,7 @@ public class CubeEater : MonoBehaviour {
 
         while (true)
         {
-            anim.Play(an, 0, 0f);
+            anim.Play(biteState, 0, 0f);
             yield return new WaitForSeconds(1.5f);
             yield return new WaitForSeconds(Intervall);
         }

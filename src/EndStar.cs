@@ -5,8 +5,8 @@ public class EndStar : MonoBehaviour
     Animator anim;
     ParticleSystem particle;
     bool got = false;
-    string pl = "Player";
-    string an = "StarGather";
+    string player = "Player";
+    string gatherState = "StarGather";
     // Use this for initialization
     void Start()
     {
@@ -18,7 +18,7 @@ public class EndStar : MonoBehaviour
     {
         
         // got guards against several trigger hits, so GameWon runs once.
-        if (Util.Game.Running && !got && col.tag == pl)
+        if (Util.Game.Running && !got && col.tag == player)
         {
             Gather();
             got = true;
@@ -27,7 +27,7 @@ public class EndStar : MonoBehaviour
 
     void Gather()
     {
-        anim.Play(an, 0, 0f);
+        anim.Play(gatherState, 0, 0f);
         Util.SoundManager.PlaySound(SoundManager.Sounds.Star);
         particle.Emit(50);
         Util.Game.GameWon();

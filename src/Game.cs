@@ -47,7 +47,7 @@ public class Game : MonoBehaviour
     private Animator CountDown;
     private Text CountDownText;
 
-    private string cd = "CountDown";
+    private string countDownState = "CountDown";
     void Awake()
     {
         // The pause menu is looked up by name, so the scene object must be called "PauseMenu".
@@ -151,17 +151,17 @@ public class Game : MonoBehaviour
         Util.SoundManager.PlaySound(SoundManager.Sounds.CountDown);
         // The first beat crossfades in the text already on the label; later beats overwrite it
         // with "2", "1" and "Go!".
-        CountDown.CrossFade(cd, .3f, 0, 0);
+        CountDown.CrossFade(countDownState, .3f, 0, 0);
         yield return new WaitForSeconds(1f);
 
         Util.SoundManager.PlaySound(SoundManager.Sounds.CountDown);
         CountDownText.text = "2";
-        CountDown.Play(cd, 0, 0);
+        CountDown.Play(countDownState, 0, 0);
         yield return new WaitForSeconds(1f);
 
         Util.SoundManager.PlaySound(SoundManager.Sounds.CountDown);
         CountDownText.text = "1";
-        CountDown.Play(cd, 0, 0);
+        CountDown.Play(countDownState, 0, 0);
         yield return new WaitForSeconds(1f);
 
         Util.SoundManager.PlaySound(SoundManager.Sounds.CountDown);
@@ -171,7 +171,7 @@ public class Game : MonoBehaviour
         {
             Util.SoundManager.PlaySound(SoundManager.Sounds.Music1);
         }
-        CountDown.Play(cd, 0, 0);
+        CountDown.Play(countDownState, 0, 0);
         Running = true;
     }
 

@@ -11,7 +11,7 @@ public class Laser : MonoBehaviour {
 	bool On = true;
 	bool got;
 	GotHit gh;
-	string pl = "Player";
+	string player = "Player";
 
 	// Use this for initialization
 	void Start () {
@@ -57,7 +57,7 @@ public class Laser : MonoBehaviour {
 			Line.SetPosition (1, hit.point);
 			// got makes this laser kill at most once. While it is off, the ray is still cast but
 			// cannot kill.
-			if (hit.collider.tag == pl && !got && Util.Game.Running && On) {
+			if (hit.collider.tag == player && !got && Util.Game.Running && On) {
 				gh = hit.collider.GetComponent<GotHit> ();		
 				gh.Die ();
 				got = true;

@@ -4,11 +4,11 @@ public class MakeDamage : MonoBehaviour {
 
 	private bool got;
 	private GotHit gh;
-    private string pl = "Player";
+    private string player = "Player";
 
 	void OnTriggerEnter(Collider col)
 	{
-		if (col.tag == pl)	
+		if (col.tag == player)	
 		{
 			// Kills the player only once and only while the game runs.
 			if (!got && Util.Game.Running)
