@@ -159,7 +159,7 @@ public class AttackButton : MonoBehaviour {
 	void Update () {
 		checkState();
 		if (KeyboardTest){
-			SpaceTest();
+			KeyTest();
 		}
 		if (GameController){
 			GameControllerTest();
@@ -211,7 +211,7 @@ public class AttackButton : MonoBehaviour {
 	/// <summary>
 	/// Keyboard path, bound to the Space key.
 	/// </summary>
-	void SpaceTest(){
+	void KeyTest(){
 		if (Input.GetKeyUp(KeyCode.Space)){
 			
 			anim.Play (BTNPress2,0,0);

@@ -123,7 +123,7 @@ public class DefendButton : MonoBehaviour {
 	void Update () {
 		checkState();
 		if (KeyboardTest){
-			SpaceTest();
+			KeyTest();
 		}
 		if (GameController){
 			GameControllerTest();
@@ -169,9 +169,9 @@ public class DefendButton : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Keyboard path, bound to the L key despite the method name.
+	/// Keyboard path, bound to the L key.
 	/// </summary>
-	void SpaceTest(){
+	void KeyTest(){
 		if (Input.GetKeyUp(KeyCode.L)){
 			
 			anim.Play ("ButtonPress2",0, 0);

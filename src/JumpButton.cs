@@ -211,7 +211,7 @@ public class JumpButton : MonoBehaviour
        
         if (KeyboardTest)
         {
-            SpaceTest();
+            KeyTest();
         }
         if (GameController)
         {
@@ -264,7 +264,7 @@ public class JumpButton : MonoBehaviour
                         currentState = ButtonStates.STAY;
                     }
     }
-    void SpaceTest()
+    void KeyTest()
     {
         if (Input.GetKeyUp(KeyCode.Space))
         {

@@ -163,7 +163,7 @@ public class LeftButton : MonoBehaviour {
 		checkState ();
 
 		if (KeyboardTest) {
-			SpaceTest ();
+			KeyTest ();
 		}
 	
 		if (GameController) {
@@ -208,7 +208,7 @@ public class LeftButton : MonoBehaviour {
 				}
 	}
 
-	void SpaceTest()
+	void KeyTest()
 	{ 
 		if (Input.GetKeyUp(KeyCode.A)) {
 			anim.Play(BTNPress2,0,0);

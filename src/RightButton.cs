@@ -130,7 +130,7 @@ public class RightButton : MonoBehaviour {
 	void Update () {
 		checkState();
 			if(KeyboardTest)
-				SpaceTest();
+				KeyTest();
 			if(GameController)
 				GameControllerTest();
 			if(mouseTest){
@@ -164,7 +164,7 @@ public class RightButton : MonoBehaviour {
 			currentState=ButtonStates.STAY;
 		}
 	}
-	void SpaceTest(){
+	void KeyTest(){
 		if(Input.GetKeyUp(KeyCode.D)){
 			anim.Play(BTNPress2 ,0,0);
 			currentState=ButtonStates.LEAVE;
