@@ -84,7 +84,7 @@ public class AttackButton : MonoBehaviour {
 			currentState = ButtonStates.NOTOUCH;
 			for (int i = 0; i < Input.touchCount; i++ ){
 				if (Input.touches[i].phase == TouchPhase.Began){
-					Vector2 TouchPos = MousePos((Vector3)Input.touches[i].position);
+					Vector2 TouchPos = MousePos(Input.touches[i].position);
 					if (IsTouchInside(TouchPos)){
 						anim.Play (BTNPress,0,0);
 						currentState = ButtonStates.FIRSTTOUCH;
@@ -100,7 +100,7 @@ public class AttackButton : MonoBehaviour {
 				if (Input.touches[i].fingerId == fingerID){
 					// Any other phase of the held finger falls through to the release loop.
 					if (Input.touches[i].phase == TouchPhase.Moved || Input.touches[i].phase == TouchPhase.Stationary){
-						Vector2 TouchPos = MousePos((Vector3)Input.touches[i].position);
+						Vector2 TouchPos = MousePos(Input.touches[i].position);
 						// currentState was set on the previous frame, so this branch only runs if
 						// another input path reset it to NOTOUCH while the finger stayed down.
 						if (currentState == ButtonStates.NOTOUCH && IsTouchInside(TouchPos)){
@@ -175,8 +175,7 @@ public class AttackButton : MonoBehaviour {
 
 	Vector2 MousePos(Vector3 mouspos){
 		// Flips Unity's bottom-left screen origin to top-left so it matches ButtonRect.
-		Vector2 MousePositon = new Vector2 (mouspos.x, Screen.height - mouspos.y);
-		return MousePositon;
+		return new Vector2 (mouspos.x, Screen.height - mouspos.y);
 	}
 	bool IsTouchInside(Vector2 mousepos){
 		return ButtonRect.Contains(mousepos);

@@ -25,7 +25,7 @@ public class CharController : MonoBehaviour {
 		rigid.isKinematic=true;
 		StartCoroutine(StartFall());
 	}
-	System.Collections.IEnumerator StartFall(){
+	IEnumerator StartFall(){
 		yield return new WaitForSeconds(1.7f);
 		rigid.isKinematic=false;
 		yield return new WaitForSeconds(0.3f);

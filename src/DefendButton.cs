@@ -61,7 +61,7 @@ public class DefendButton : MonoBehaviour {
 			currentState = ButtonStates.NOTOUCH;
 			for (int i = 0; i < Input.touchCount; i++ ){
 				if (Input.touches[i].phase == TouchPhase.Began){
-					Vector2 TouchPos = MousePos((Vector3)Input.touches[i].position);
+					Vector2 TouchPos = MousePos(Input.touches[i].position);
 					if (IsTouchInside(TouchPos)){
 
 						anim.Play ("ButtonPress",0,0);
@@ -138,8 +138,7 @@ public class DefendButton : MonoBehaviour {
 	}
 	
 	Vector2 MousePos(Vector3 mouspos){
-		Vector2 MousePositon = new Vector2 (mouspos.x, Screen.height - mouspos.y);
-		return MousePositon;
+		return new Vector2 (mouspos.x, Screen.height - mouspos.y);
 	}
 	bool IsTouchInside(Vector2 mousepos){
 		return ButtonRect.Contains(mousepos);

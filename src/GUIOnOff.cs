@@ -132,8 +132,6 @@ public class GUIOnOff : MonoBehaviour
     {
        if (LerpingToPos)
         {
-            float t = Time.deltaTime;
-
             // LerpTime grows from 0 to 1 over about a second, easing each control toward its
             // target from where it is now.
             JsORect.anchoredPosition = Vector2.Lerp(JsORect.anchoredPosition, JsOutsidePos, LerpTime);
@@ -153,8 +151,6 @@ public class GUIOnOff : MonoBehaviour
         }
        else if (LerpingToOffPos)
         {
-            float t = Time.deltaTime;
-
             JsORect.anchoredPosition = Vector2.Lerp(JsORect.anchoredPosition, JsOutsideOffPos, LerpTime);
             JsIRect.anchoredPosition = Vector2.Lerp(JsIRect.anchoredPosition, JsInsideOffPos, LerpTime);
             ABRect.anchoredPosition = Vector2.Lerp(ABRect.anchoredPosition, AttackButtonOffPos, LerpTime);

@@ -35,7 +35,7 @@ public class GotHit : MonoBehaviour {
 	public void Die(){
 			StartCoroutine(DieCo());
 	}
-	System.Collections.IEnumerator DieCo(){
+	IEnumerator DieCo(){
 		if(Dead)
 			yield break;
 		if(Util.Game.GameType==Game.GameTypes.Copter){

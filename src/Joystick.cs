@@ -168,7 +168,7 @@ public class Joystick : MonoBehaviour
                                   InsideSize, InsideSize);
         // The stick centre in GUI coordinates, with the origin at the top left; StickPosition and
         // CalcResult measure offsets from it.
-        center = new Vector2(GUIRectOutside.center.x, GUIRectOutside.center.y);
+        center = GUIRectOutside.center;
         Reset();
     }
 	// Update is called once per frame
@@ -203,7 +203,7 @@ public class Joystick : MonoBehaviour
             Position.y = Input.GetAxis("Vertical");
             // Atan2(x, y) gives degrees measured clockwise from straight up: (1,0) gives 90 and
             // (0,-1) gives 180.
-            Angle = Mathf.Atan2(Position.x, Position.y) * 180 / 3.1415927f;
+            Angle = Mathf.Atan2(Position.x, Position.y) * Mathf.Rad2Deg;
             Magnitude = Position.magnitude;
             float length = Position.magnitude * radius;            
             // For a non-zero Position, Position * length / magnitude reduces to Position * radius;
@@ -254,7 +254,7 @@ public class Joystick : MonoBehaviour
                         //we don't need to have finger position to calculate position of joystick during one touch. . 
                         GUIRectInside.x = StickPosition(mousepos).x - InsideSize / 2;
                         GUIRectInside.y = StickPosition(mousepos).y - InsideSize / 2;
-                        InsideTransform.anchoredPosition = new Vector2(GUIRectInside.center.x, GUIRectInside.center.y);
+                        InsideTransform.anchoredPosition = GUIRectInside.center;
                         //calculate results of Joystick.
                         CalcResult();
                         // The UI knob is positioned from Position rather than from GUIRectInside,
@@ -312,8 +312,7 @@ public class Joystick : MonoBehaviour
     {
         // Unity touch and mouse positions have their origin at the bottom left; flipping Y matches
         // the top-left GUI rects.
-        Vector2 point = new Vector2(mouspos.x, Screen.height - mouspos.y);
-        return point;
+        return new Vector2(mouspos.x, Screen.height - mouspos.y);
     }
     /// <summary>
     /// Will return true, if input touch position is inside Joystick Area.
@@ -339,7 +338,7 @@ public class Joystick : MonoBehaviour
         if (length > radius) { length = radius; }
         if (length == 0)
         {
-            return new Vector2(GUIRectOutside.center.x, GUIRectOutside.center.y);
+            return GUIRectOutside.center;
         }
         return center + newpos * length / newpos.magnitude;
     }
@@ -364,7 +363,7 @@ public class Joystick : MonoBehaviour
         // magnitude is at most 1. Y is negated back so that up is positive.
         Position.x = (GUIRectInside.center.x - center.x) / radius;
         Position.y = (center.y - GUIRectInside.center.y) / radius;
-        Angle = Mathf.Atan2(Position.x, Position.y) * 180 / 3.1415927f;
+        Angle = Mathf.Atan2(Position.x, Position.y) * Mathf.Rad2Deg;
         Magnitude = Position.magnitude;
     }
     /// <summary>
@@ -404,7 +403,7 @@ public class Joystick : MonoBehaviour
                 //we don't need to have finger position to calculate position of joystick during one touch. . 
                 GUIRectInside.x = StickPosition(mousepos).x - InsideSize / 2;
                 GUIRectInside.y = StickPosition(mousepos).y - InsideSize / 2;
-                InsideTransform.anchoredPosition = new Vector2(GUIRectInside.center.x, GUIRectInside.center.y);
+                InsideTransform.anchoredPosition = GUIRectInside.center;
                 //calculate results of Joystick.
                 CalcResult();
                 clicked = true;
@@ -461,7 +460,7 @@ public class Joystick : MonoBehaviour
         // With no key held, a touch or the mouse that holds the stick keeps its Position.
         if (!Input.GetKey(KeyCode.S) && !Input.GetKey(KeyCode.W) && !Input.GetKey(KeyCode.D) && !Input.GetKey(KeyCode.A) && fingerID == 11)
             Position = Vector2.zero;
-        Angle = Mathf.Atan2(Position.x, Position.y) * 180 / 3.1415927f;
+        Angle = Mathf.Atan2(Position.x, Position.y) * Mathf.Rad2Deg;
         Magnitude = Position.magnitude;
     }
 

@@ -87,7 +87,6 @@ public class JumpButton : MonoBehaviour
         // The negative X offset moves the button inward from the right, so the RectTransform is
         // expected to be anchored at the bottom right.
         ButtonTransform.anchoredPosition = new Vector2(0 - PaddingRightTemp, 0 + PaddingBotTemp);
-        float trans2 = trans / CanvasTransform.sizeDelta.y;
         Debug.Log((trans));
         // The hit rect is 2 button-widths wide and 10 tall, reaching well beyond the image so that
         // nearby touches still count.
@@ -228,8 +227,7 @@ public class JumpButton : MonoBehaviour
    
     Vector2 MousePos(Vector3 mouspos)
     {
-        Vector2 point = new Vector2(mouspos.x, Screen.height - mouspos.y);
-        return point;
+        return new Vector2(mouspos.x, Screen.height - mouspos.y);
     }
     bool IsTouchInside(Vector2 mousepos)
     {

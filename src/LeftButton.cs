@@ -179,8 +179,7 @@ public class LeftButton : MonoBehaviour {
 
 	Vector2 MousePos (Vector3 mouspos) {
 			// Input positions have a bottom-left origin. With height 1080, y = 100 becomes 980.
-			Vector2 touchpos = new Vector2 (mouspos.x, Screen.height - mouspos.y);
-			return touchpos;
+			return new Vector2 (mouspos.x, Screen.height - mouspos.y);
 	}
 
 	bool IsTouchInside (Vector2 mousepos) {

@@ -142,8 +142,7 @@ public class RightButton : MonoBehaviour {
 
 	Vector2 MousePos(Vector3 mouspos){
 		// Unity mouse and touch y grows upward; Rect.Contains here expects y downward.
-		Vector2 mousePosi=new Vector2(mouspos.x,(Screen.height-mouspos.y));
-		return mousePosi;	
+		return new Vector2(mouspos.x,Screen.height-mouspos.y);
 	}
 	
 	bool IsTouchInside(Vector2 mousepos){

@@ -13,7 +13,7 @@ public class Rotor : MonoBehaviour {
 	void Start () {
 		myTransform=transform;
 		// The GotHit owner must sit two levels above this object in the hierarchy.
-		gotHit=transform.parent.transform.parent.GetComponent<GotHit>();
+		gotHit=transform.parent.parent.GetComponent<GotHit>();
 	}
 	void Update(){
 		if(rotating){
