@@ -47,11 +47,11 @@ public class Joystick : MonoBehaviour
     #region Calculated Properties
 
     /// <summary>
-    /// Position of joystick background panel in GUI coordintaes.
+    /// Position of the knob in GUI coordinates.
     /// </summary>
     private Rect GUIRectInside;
     /// <summary>
-    /// Position of joystick forground panel in GUI coordinates.
+    /// Position of the background ring in GUI coordinates.
     /// </summary>
     private Rect GUIRectOutside;
     /// <summary>
@@ -60,11 +60,11 @@ public class Joystick : MonoBehaviour
     private Vector2 center;
 
     /// <summary>
-    /// SIze of background texture.
+    /// Size of the knob.
     /// </summary>
     private float InsideSize;
     /// <summary>
-    /// Size of joystick.
+    /// Size of the background ring.
     /// </summary>
     private float OutsideSize;
     private float trans;

@@ -42,17 +42,17 @@ public class RightButton : MonoBehaviour {
 		// 162 px.
 		float sizeInPixel=Screen.height*saver.ButtonSize/100;
 		float size=CanvasTransform.sizeDelta.y*saver.ButtonSize/100;
-		float ycoord=Screen.height*paddingBot/100;
-		float px=Screen.width*paddingRight/100;
+		float padbot=Screen.height*paddingBot/100;
+		float padright=Screen.width*paddingRight/100;
 		// Hit rectangle uses top-left origin screen pixels, matching MousePos, which flips y.
-		ButtonRect=new Rect(sizeInPixel+px,Screen.height-(sizeInPixel)-ycoord,sizeInPixel+px,sizeInPixel+ycoord);
+		ButtonRect=new Rect(sizeInPixel+padright,Screen.height-(sizeInPixel)-padbot,sizeInPixel+padright,sizeInPixel+padbot);
 		
 		ButtonTransform.sizeDelta=new Vector2(size,size);
-		ycoord=CanvasTransform.sizeDelta.y*paddingBot/100;
-		px=CanvasTransform.sizeDelta.x*paddingRight/100;
+		padbot=CanvasTransform.sizeDelta.y*paddingBot/100;
+		padright=CanvasTransform.sizeDelta.x*paddingRight/100;
 		// The visual uses canvas units, not screen pixels, so it scales with the canvas separately
 		// from the hit rectangle.
-		ButtonTransform.anchoredPosition=new Vector2(size+px*1.5f,0+ycoord);
+		ButtonTransform.anchoredPosition=new Vector2(size+padright*1.5f,0+padbot);
 	}
 	void checkState(){
 		// Only a touch that begins inside the rectangle captures the button; later touches sliding

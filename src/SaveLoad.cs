@@ -145,12 +145,12 @@ public class SaveData
     {
     }
 
-    public SaveData(bool musicvol, bool soundvol, float JsSize, float[] stars ,int resox, int resoy)
+    public SaveData(bool music, bool sound, float buttonSize, float[] stars ,int resox, int resoy)
     {
-        music = musicvol;
-        sound = soundvol;
+        this.music = music;
+        this.sound = sound;
         starsGot = stars;
-        ButtonSize = JsSize;
+        ButtonSize = buttonSize;
         this.resox = resox;
         this.resoy = resoy;
     }
