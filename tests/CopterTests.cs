@@ -4,7 +4,7 @@ using Xunit;
 
 public class CopterTests
 {
-    // J21 with J10, J15 and J20 as they differ for the copter.
+    // The start, camera and win as they differ for the copter, and its flight.
     [Fact]
     public void CopterHoversTiltsAndFliesOverThePillarToTheStar()
     {
@@ -76,7 +76,7 @@ public class CopterTests
         Assert.InRange(copter.transform.eulerAngles.z, 300, 359);
     }
 
-    // The rotor ignores Star and kills only while the game runs; the copter's death (J16) drops it.
+    // The rotor ignores Star and kills only while the game runs; the copter's death drops it.
     [Fact]
     public void RotorKillsOnlyWhileRunningAndIgnoresTheStar()
     {

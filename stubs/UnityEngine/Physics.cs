@@ -107,7 +107,7 @@ namespace UnityEngine
             return found;
         }
 
-        // Frame step 4, after FixedUpdate.
+        // Runs once a frame, after FixedUpdate.
         internal static void Step()
         {
             float dt = Time.deltaTime;

@@ -178,7 +178,7 @@ namespace UnityEngine
             currentTouches = new Touch[0];
         }
 
-        // Frame step 2: the edges between the last frame's device state and this one's.
+        // Early in each frame: the edges between the last frame's device state and this one's.
         internal static void Edges()
         {
             down = new HashSet<KeyCode>(Held.Where(k => !held.Contains(k)));
