@@ -334,7 +334,6 @@ public class PlatformTests
         {
             Support.Boot(1);
             Support.Run("0.1");
-            GameObject controller = GameObject.Find("Controller");
             foreach (MonoBehaviour control in new MonoBehaviour[] { Util.AttackButton, Util.JumpButton, Util.DefendButton, Util.LeftButton, Util.RightButton, Util.Joystick })
                 foreach (string flag in new[] { "KeyboardTest", "GameController", "mouseTest", "keyboardTest", "mousetest" })
                     control.GetType().GetField(flag)?.SetValue(control, flag.ToLower() == mode + "test" || (flag == "GameController" && mode == "gamepad"));
